@@ -7,6 +7,7 @@ namespace KNmDConcBD.Tests
     public class SesionTests : Servidor
     {
         readonly KNmDConc server;
+
         public SesionTests()
         {
             server = Conectar();

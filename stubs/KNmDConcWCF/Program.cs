@@ -28,6 +28,7 @@ namespace KNmDConcWCF
         }
     }
 
+    // IncludeExceptionDetailInFaults: Mono's WCF hands a FaultException's message to the client only with it.
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class KNmDConcWCF : IKNmDConcWCF
     {
