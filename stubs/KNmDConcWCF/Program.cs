@@ -21,9 +21,8 @@ namespace KNmDConcWCF
 
         public static void Main(string[] args)
         {
-            int puerto = args.Length > 0 ? int.Parse(args[0]) : 8523;
-            AbrirServidor(puerto);
-            Console.WriteLine("KNmDConcWCF escuchando en net.tcp://localhost:" + puerto + "/KNmDConcWCF");
+            ServiceHost host = AbrirServidor(args.Length > 0 ? int.Parse(args[0]) : 8523);
+            Console.WriteLine("KNmDConcWCF escuchando en " + host.Description.Endpoints[0].Address);
             Thread.Sleep(Timeout.Infinite);
         }
     }
