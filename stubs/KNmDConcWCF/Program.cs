@@ -14,7 +14,7 @@ namespace KNmDConcWCF
         public static ServiceHost AbrirServidor(int pIntPuerto)
         {
             ServiceHost host = new ServiceHost(typeof(KNmDConcWCF));
-            host.AddServiceEndpoint(typeof(IKNmDConcWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + pIntPuerto + "/KNmDConcWCF");
+            host.AddServiceEndpoint(typeof(IKNmDConcWCF), new NetTcpBinding(SecurityMode.Transport), "net.tcp://localhost:" + pIntPuerto + "/KNmDConcWCF");
             host.Open();
             return host;
         }
