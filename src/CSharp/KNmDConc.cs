@@ -244,9 +244,8 @@ namespace KNmDConcBD
             try
             {
                 g_data_in = p_data_in;
-                object[] __arrIn = (object[])p_data_in;
                 object[] __arrOut;
-                int _retVal = com.ProgramLogin(__arrIn, out __arrOut, out p_txtError);
+                int _retVal = com.ProgramLogin((object[])p_data_in, out __arrOut, out p_txtError);
                 p_data_out = __arrOut;
                 return _retVal;
             }
@@ -288,7 +287,7 @@ namespace KNmDConcBD
                 object[] __arrOut;
 
                 int _retVal = com.Generic(__arrIn, out __arrOut);
-                pDataOUT = (__arrOut);
+                pDataOUT = __arrOut;
                 return _retVal;
             }
             catch (FaultException e)
@@ -363,10 +362,9 @@ namespace KNmDConcBD
         {
             try
             {
-                object[] _arrPrograma = (object[])pArrPrograma;
                 object[] _objDataOUT;
-                com.BuscarPathProgramaArreglo(_arrPrograma, pStParams, pStTipUsua, pStCodUsua, out _objDataOUT);
-                pDataOUT = (_objDataOUT);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out _objDataOUT);
+                pDataOUT = _objDataOUT;
                 return;
 
             }
@@ -392,9 +390,7 @@ namespace KNmDConcBD
         {
             try
             {
-                object[] _objDataIN = (object[])pDataIN;
-                int _retVal = com.GenerarRMT(_objDataIN);
-                return _retVal;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException e)
             {
@@ -418,8 +414,7 @@ namespace KNmDConcBD
         {
             try
             {
-                object[] _objDataIN = (object[])pDataIN;
-                com.AsignaEmpresa(_objDataIN);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException e)
             {
@@ -449,7 +444,7 @@ namespace KNmDConcBD
                 __arrIn = (object[])pDataIN;
                 
                 _retVal = com.EjecutarSQL(__arrIn, out __arrOut, out pStError);
-                pDataOUT = (__arrOut);
+                pDataOUT = __arrOut;
                 return _retVal;
             }
             catch (FaultException e)
@@ -461,7 +456,7 @@ namespace KNmDConcBD
                 InicializaServer();
                 __arrIn = (object[])pDataIN;
                 _retVal = com.EjecutarSQL(__arrIn, out __arrOut, out pStError);
-                pDataOUT = (__arrOut);
+                pDataOUT = __arrOut;
                 return _retVal;
             }
             catch (System.TimeoutException)
@@ -469,7 +464,7 @@ namespace KNmDConcBD
                 InicializaServer();
                 __arrIn = (object[])pDataIN;
                 _retVal = com.EjecutarSQL(__arrIn, out __arrOut, out pStError);
-                pDataOUT = (__arrOut);
+                pDataOUT = __arrOut;
                 return _retVal;
             }
             catch (Exception e1)
